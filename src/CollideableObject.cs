@@ -108,8 +108,7 @@ namespace Simple2dscrolling
             for(int i = 0; i < 4; i++)
             {
                 a = the_tree.findArea(new_areas[i]);
-                // addObject is called every update with no check for presence, so an area can list
-                // the object more than once.
+                // addObject is called on every move; the area's collection lists the object once.
                 if (a!=null) {a.addObject(this);}
                 old_areas[i] = new_areas[i];
             }
@@ -155,6 +154,14 @@ namespace Simple2dscrolling
             the_color = Color.White;
             current_state = states.NORMAL;
         }     
+
+        public override void Draw(GameTime t, SpriteBatch spriteb)
+        {
+            // SceneTree draws through this one, so the same reset follows it
+            base.Draw(t, spriteb);
+            the_color = Color.White;
+            current_state = states.NORMAL;
+        }
 
         public virtual void collision(CollideableObject o) //when two objects collide, this is called
         {

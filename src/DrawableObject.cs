@@ -91,7 +91,7 @@ namespace Simple2dscrolling
         {
             // Each object opens its own batch here; the overload below instead draws into a batch
             // the caller has already begun.
-            sprite.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            sprite.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
             // Screen position is the world offset from the camera's top-left, scaled by zoom: pos
             // (500,300), draw_pos (100,100), zoom 2 gives (800,400).
             sprite.Draw(texture[current_texture], (pos - camera.draw_pos)*camera.zoom, null, the_color, 0.0f, Vector2.Zero, camera.zoom, SpriteEffects.None,depth);

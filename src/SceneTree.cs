@@ -74,7 +74,7 @@ namespace Simple2dscrolling
         public override void Draw(GameTime gameTime)
         {
             //only draws if an area's bounding box is on the screen (min/max height/width of screen)
-            sprite.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
+            sprite.Begin(SpriteSortMode.Immediate, BlendState.NonPremultiplied);
             // The visible world rectangle shrinks as zoom grows: an 800-wide screen at zoom 2
             // shows 400 world pixels.
             screen_rectangle.Height = (int)(screen_height / camera.zoom);

@@ -65,8 +65,30 @@ namespace Simple2dscrolling
             camera.start_follow(objects[0]);
         }
 
+        // Arrows scroll the view, F follows the first object again, PageUp and PageDown zoom, Escape exits
+        public void handleKeys(KeyboardState keys)
+        {
+            Vector2 scroll = Vector2.Zero;
+            if (keys.IsKeyDown(Keys.Left)) scroll.X -= 1;
+            if (keys.IsKeyDown(Keys.Right)) scroll.X += 1;
+            if (keys.IsKeyDown(Keys.Up)) scroll.Y -= 1;
+            if (keys.IsKeyDown(Keys.Down)) scroll.Y += 1;
+            if (scroll != Vector2.Zero)
+            {
+                // The camera eases 5% of the way, so a point 200 pixels ahead scrolls 10 pixels a frame
+                camera.stop_follow();
+                camera.look_at(camera.pos.X + scroll.X * 200, camera.pos.Y + scroll.Y * 200);
+            }
+            if (keys.IsKeyDown(Keys.F)) camera.start_follow(objects[0]);
+            if (keys.IsKeyDown(Keys.PageUp)) camera.zoom += 0.01f;
+            // Camera and SceneTree divide by zoom, so it stays above zero
+            if (keys.IsKeyDown(Keys.PageDown)) camera.zoom = Math.Max(camera.zoom - 0.01f, 0.1f);
+            if (keys.IsKeyDown(Keys.Escape)) Exit();
+        }
+
         protected override void Update(GameTime gameTime)
         {
+            handleKeys(Keyboard.GetState());
             camera.update();
             base.Update(gameTime);
         }

@@ -81,9 +81,8 @@ namespace Simple2dscrolling
         public void updateArea() //updates the position and which area it's in
         {
             float newpos_x = pos.X, newpos_y = pos.Y; //position variables get reusesd afterwards
-            // Offset is relative, so the rectangle drifts by the position each call rather than
-            // tracking it; only its size is used below.
-            boundingRectangle.Offset((int)newpos_x, (int)newpos_y);
+            // The rectangle follows the position; only its size is used below.
+            boundingRectangle.Location = new Point((int)newpos_x, (int)newpos_y);
             // Subtracting current_area and adding it back below cancel out, leaving plain area
             // indices.
             int x1 = (int)(newpos_x / game.background_width) - current_area.X;

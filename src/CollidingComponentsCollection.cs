@@ -60,7 +60,7 @@ namespace Simple2dscrolling
 
         void groundCollision(CollideableObject o, float time_delta)
         {
-            // pos for the place, the rectangle only for its size, as its X and Y drift
+            // pos for the place, the rectangle only for its size
             if (!area.intersctionTest(o.pos, o.boundingRectangle)) return;
             area.getIntersectionMask(o.pos, o.boundingRectangle, ref mask);
             // pos is whole pixels, so the ceiling of pos less the step is where the object was

@@ -70,16 +70,15 @@ namespace Simple2dscrolling
 
         public virtual void setPos(float x, float y)
         {
-            // Offset adds to the current X/Y, so the rectangle moves by (x, y) instead of being
-            // placed at (x, y); pos itself is truncated to whole pixels.
-            boundingRectangle.Offset((int)x, (int)y);
+            // The rectangle is placed at (x, y); pos itself is truncated to whole pixels.
+            boundingRectangle.Location = new Point((int)x, (int)y);
             pos.X = (int)x;
             pos.Y = (int)y;
         }
 
         public void updateRectangle()
         {
-            boundingRectangle.Offset((int)pos.X, (int)pos.Y);
+            boundingRectangle.Location = new Point((int)pos.X, (int)pos.Y);
         }
 
         public override void Update(GameTime g)

@@ -84,6 +84,7 @@ namespace Simple2dscrolling.Tests
             for (int i = 0; i < 5; i++) tree.Update(GameFixture.frame(100));
             Assert.InRange(o.pos.X, 800, 1599);
             Assert.Equal(new Point(1, 0), o.current_area);
+            Assert.Equal(new Point((int)o.pos.X, (int)o.pos.Y), o.boundingRectangle.Location);
             // The old area no longer moves it, the new one does
             Vector2 before = o.pos;
             tree.findArea(new Point(0, 0)).Update(GameFixture.frame(100));

@@ -134,9 +134,7 @@ namespace Simple2dscrolling
 
         public override void Update(GameTime g) //simple Euler semi-implicist method
         {
-            // Milliseconds is the part under one second, so a frame of a second or more gets a
-            // wrong step.
-            float time_delta = g.ElapsedGameTime.Milliseconds / 1000.0f;
+            float time_delta = (float)g.ElapsedGameTime.TotalSeconds;
             // Velocity updates first and the new velocity moves the position: semi-implicit Euler.
             // friction 0.999 damps a little per frame, so damping depends on frame rate.
             velocity = velocity * friction + acceleration * time_delta;

@@ -35,7 +35,7 @@ namespace Simple2dscrolling
         public override void Update(GameTime gameTime)
         {
             // The same step as CollideableObject.Update
-            float time_delta = gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+            float time_delta = (float)gameTime.ElapsedGameTime.TotalSeconds;
             // setPos registers the objects again, so the live list isn't walked
             List<CollideableObject> objects = new List<CollideableObject>(collideable_objects);
             foreach (CollideableObject o in objects)

@@ -85,10 +85,10 @@ namespace Simple2dscrolling
             boundingRectangle.Location = new Point((int)newpos_x, (int)newpos_y);
             // Subtracting current_area and adding it back below cancel out, leaving plain area
             // indices.
-            int x1 = (int)(newpos_x / game.background_width) - current_area.X;
-            int y1 = (int)(newpos_y / game.background_height) - current_area.Y;
-            int x2 = (int)((newpos_x + boundingRectangle.Width) / game.background_width) - current_area.X;
-            int y2 = (int)((newpos_y + boundingRectangle.Height) / game.background_height) - current_area.Y;
+            int x1 = (int)System.Math.Floor(newpos_x / game.background_width) - current_area.X;
+            int y1 = (int)System.Math.Floor(newpos_y / game.background_height) - current_area.Y;
+            int x2 = (int)System.Math.Floor((newpos_x + boundingRectangle.Width) / game.background_width) - current_area.X;
+            int y2 = (int)System.Math.Floor((newpos_y + boundingRectangle.Height) / game.background_height) - current_area.Y;
             x1 += current_area.X;
             x2 += current_area.X;
             y1 += current_area.Y;

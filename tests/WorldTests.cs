@@ -98,6 +98,10 @@ namespace Simple2dscrolling.Tests
             o.velocity = new Vector2(1000, 0);
             for (int i = 0; i < 5; i++) tree.Update(GameFixture.frame(100));
             Assert.Equal(1600, o.pos.X);
+            o.setPos(100, 100);
+            o.velocity = new Vector2(-1000, 0);
+            for (int i = 0; i < 5; i++) tree.Update(GameFixture.frame(100));
+            Assert.Equal(0, o.pos.X);
         }
     }
 }

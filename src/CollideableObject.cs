@@ -73,8 +73,8 @@ namespace Simple2dscrolling
         public override void setPos(float x, float y)
         {
             // Overrides the base version so position also re-registers the object with its areas.
-            pos.X = (int)x;
-            pos.Y = (int)y;
+            pos.X = x;
+            pos.Y = y;
             updateArea();
         }
 

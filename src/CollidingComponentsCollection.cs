@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using System;
 using System.Collections.Generic;
 
 namespace Simple2dscrolling
@@ -63,16 +62,16 @@ namespace Simple2dscrolling
             // pos for the place, the rectangle only for its size
             if (!area.intersctionTest(o.pos, o.boundingRectangle)) return;
             area.getIntersectionMask(o.pos, o.boundingRectangle, ref mask);
-            // pos is whole pixels, so the ceiling of pos less the step is where the object was
+            // pos less the step is where the object was
             if ((o.velocity.Y > 0 && (mask[2] || mask[3])) || (o.velocity.Y < 0 && (mask[0] || mask[1])))
             {
-                o.setPos(o.pos.X, (float)Math.Ceiling(o.pos.Y - o.velocity.Y * time_delta));
+                o.setPos(o.pos.X, o.pos.Y - o.velocity.Y * time_delta);
                 o.velocity.Y = 0;
                 area.getIntersectionMask(o.pos, o.boundingRectangle, ref mask);
             }
             if ((o.velocity.X > 0 && (mask[1] || mask[3])) || (o.velocity.X < 0 && (mask[0] || mask[2])))
             {
-                o.setPos((float)Math.Ceiling(o.pos.X - o.velocity.X * time_delta), o.pos.Y);
+                o.setPos(o.pos.X - o.velocity.X * time_delta, o.pos.Y);
                 o.velocity.X = 0;
             }
         }

@@ -102,6 +102,14 @@ namespace Simple2dscrolling.Tests
             o.velocity = new Vector2(-1000, 0);
             for (int i = 0; i < 5; i++) tree.Update(GameFixture.frame(100));
             Assert.Equal(0, o.pos.X);
+
+            // Steps under a pixel add up: 30 px/s for ten 16 ms frames is 4.8 px, falling from
+            // rest about 1.4 px
+            o.setPos(100, 100);
+            o.velocity = new Vector2(-30, 0);
+            for (int i = 0; i < 10; i++) tree.Update(GameFixture.frame(16));
+            Assert.InRange(o.pos.X, 95, 96);
+            Assert.InRange(o.pos.Y, 101, 102);
         }
     }
 }

@@ -82,7 +82,7 @@ namespace Simple2dscrolling
         {
             float newpos_x = pos.X, newpos_y = pos.Y; //position variables get reusesd afterwards
             // The rectangle follows the position; only its size is used below.
-            boundingRectangle.Location = new Point((int)newpos_x, (int)newpos_y);
+            updateRectangle();
             // Subtracting current_area and adding it back below cancel out, leaving plain area
             // indices.
             int x1 = (int)System.Math.Floor(newpos_x / game.background_width) - current_area.X;

@@ -181,13 +181,11 @@ namespace Simple2dscrolling
         public Color[] generateTexture(int x, int w, int y, int h)
         {
             Color[] return_data = new Color[w*h];
-            int mw = x;
-            int mh = y;
-            for (int m = mw; m < mw + w; m++)
+            for (int m = x; m < x + w; m++)
             {
-                for (int n = mh; n < mh + h; n++)
+                for (int n = y; n < y + h; n++)
                 {
-                    return_data[(m - mw) + (n - mh) * w]  = getColor(valuemap[m, n]);
+                    return_data[(m - x) + (n - y) * w]  = getColor(valuemap[m, n]);
                 }
             }
 

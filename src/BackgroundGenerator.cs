@@ -78,9 +78,9 @@ namespace Simple2dscrolling
 
                     // zoom sets how many noise cells span the map: zoom 4 over width 800 puts x =
                     // 200 at 1.0.
-                    x2 = (zoom)*x/(float)width;
+                    x2 = zoom*x/width;
 
-                    y2 = (zoom)*y/(float)height;
+                    y2 = zoom*y/height;
 
                     total = 0;
 
@@ -157,8 +157,8 @@ namespace Simple2dscrolling
             // v / max picks a transfer-function entry: v/max 0.5 with width 256 gives index 128. A
             // max of zero or less gives unusable indices.
             int i = (int)(v / max * tf_size);
-            Color return_color = new Color(Vector4.SmoothStep(transferfunction[(int)MathHelper.Clamp(i, 0, tf_size - 1)].ToVector4(), 
-                                                              transferfunction[(int)MathHelper.Clamp(i+1, 0, tf_size - 1)].ToVector4(),1));
+            Color return_color = new Color(Vector4.SmoothStep(transferfunction[MathHelper.Clamp(i, 0, tf_size - 1)].ToVector4(), 
+                                                              transferfunction[MathHelper.Clamp(i+1, 0, tf_size - 1)].ToVector4(),1));
 
             // Above 0.5 is opaque ground, 0.47..0.5 a black outline, the rest fully transparent
             // and so non-colliding.

@@ -80,15 +80,14 @@ namespace Simple2dscrolling
 
         public void updateArea() //updates the position and which area it's in
         {
-            float newpos_x = pos.X, newpos_y = pos.Y; //position variables get reusesd afterwards
             // The rectangle follows the position; only its size is used below.
             updateRectangle();
             // Subtracting current_area and adding it back below cancel out, leaving plain area
             // indices.
-            int x1 = (int)System.Math.Floor(newpos_x / game.background_width) - current_area.X;
-            int y1 = (int)System.Math.Floor(newpos_y / game.background_height) - current_area.Y;
-            int x2 = (int)System.Math.Floor((newpos_x + boundingRectangle.Width) / game.background_width) - current_area.X;
-            int y2 = (int)System.Math.Floor((newpos_y + boundingRectangle.Height) / game.background_height) - current_area.Y;
+            int x1 = (int)System.Math.Floor(pos.X / game.background_width) - current_area.X;
+            int y1 = (int)System.Math.Floor(pos.Y / game.background_height) - current_area.Y;
+            int x2 = (int)System.Math.Floor((pos.X + boundingRectangle.Width) / game.background_width) - current_area.X;
+            int y2 = (int)System.Math.Floor((pos.Y + boundingRectangle.Height) / game.background_height) - current_area.Y;
             x1 += current_area.X;
             x2 += current_area.X;
             y1 += current_area.Y;

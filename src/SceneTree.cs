@@ -39,16 +39,13 @@ namespace Simple2dscrolling
 
         public void addArea(GameArea a, int X, int Y) //adds an area to a specific position in the tree
         {
-            Point p = new Point();
-            p.X = X;
-            p.Y = Y;
             // Pixel position is grid index times the area's size, so all areas must share one size
             // to tile without gaps.
             a.setPos(X * a.boundingRectangle.Width, Y * a.boundingRectangle.Height);
             the_areas.Add(a);
             // Adding a second area at the same grid point throws, as Dictionary.Add rejects
             // duplicate keys.
-            all_areas_lookup.Add(p, a);
+            all_areas_lookup.Add(new Point(X, Y), a);
         }
 
         //retrieves an area at a certain pos, is the computer analog for what code that has number_of_areas * gamepos easier written.

@@ -14,11 +14,7 @@ namespace Simple2dscrolling
 
     class Camera
     {
-        /// <summary>
-        /// Although the comment says top-left, update treats pos as the screen centre when
-        /// computing draw_pos.
-        /// </summary>
-        public Vector2 pos; //position, top-left
+        public Vector2 pos; //position, centre of the screen
         public float zoom; //zoom buffer
         public Vector2 draw_pos; //the position to draw from
         Vector2 target_pos; //last update position

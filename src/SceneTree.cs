@@ -17,10 +17,7 @@ namespace Simple2dscrolling
         /// Keys are grid indices, not pixel positions.
         /// </summary>
         Dictionary<Point,GameArea> all_areas_lookup; //dictionary of the same list, so finding an area in a specific position is easy
-        /// <summary>
-        /// Only a reference is stored, so the live camera state is used.
-        /// </summary>
-        Camera camera; //a copy of the camera object so it knows which one's on screen;
+        Camera camera; //the camera object, so it knows which one's on screen;
         Rectangle screen_rectangle; //set based on the camera's zoom and position
         /// <summary>
         /// Read once at construction, so a later viewport resize isn't seen.

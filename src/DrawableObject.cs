@@ -70,10 +70,10 @@ namespace Simple2dscrolling
 
         public virtual void setPos(float x, float y)
         {
-            // The rectangle is placed at (x, y); pos itself is truncated to whole pixels.
-            boundingRectangle.Location = new Point((int)x, (int)y);
+            // pos is truncated to whole pixels, and the rectangle is placed there.
             pos.X = (int)x;
             pos.Y = (int)y;
+            updateRectangle();
         }
 
         public void updateRectangle()
